@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ModularTerrainSunControl : MonoBehaviour {
+
+	[Range(-10.0f,10.0f)]public float sunRotationSpeed_x = 0.0f;
+	[Range(-10.0f,10.0f)]public float sunRotationSpeed_y = 0.0f;
+
+	// Update is called once per frame
+	void Update () {
+
+		// Degrees per second about local X and Y; Z never changes.
+		gameObject.transform.Rotate(sunRotationSpeed_x*Time.deltaTime , sunRotationSpeed_y*Time.deltaTime , 0.0f);
+
+	}
+}
