@@ -113,8 +113,6 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 	}
 
 	public class Behaviour : Component

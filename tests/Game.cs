@@ -51,7 +51,7 @@ static class Game
 	public static void Press(object target, string label) => target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 		.Single(m => m.GetCustomAttribute<ButtonAttribute>()?.Name == label).Invoke(target, null);
 
-	public static void Near(float expected, float actual, float tolerance = 0.01f) => Assert.InRange(actual, expected - tolerance, expected + tolerance);
+	public static void Near(float expected, float actual) => Assert.InRange(actual, expected - 0.01f, expected + 0.01f);
 
 	public static void Near(Vector3 expected, Vector3 actual) => Assert.InRange(Vector3.Distance(expected, actual), 0f, 0.01f);
 }
