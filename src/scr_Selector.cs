@@ -28,8 +28,8 @@ public class scr_Selector : MonoBehaviour {
     int headType = 0;
     int headSkinTone = 0;
     /// <summary>
-    /// Scans direct children only, by tag, and appends without clearing, so each press adds the
-    /// same objects again. OTHER collects nothing.
+    /// Scans direct children only, by tag, and appends those not yet listed, so a second press adds
+    /// nothing. OTHER collects nothing.
     /// </summary>
     private void GetRefrences()
     {
@@ -37,12 +37,12 @@ public class scr_Selector : MonoBehaviour {
         {
             foreach (Transform t in transform)
             {
-                if (t.tag == "MaleSuit")
+                if (t.tag == "MaleSuit" && !Suits.Contains(t.gameObject))
                 {
                     Suits.Add(t.gameObject);
                 }
 
-                if (t.tag == "MaleHead")
+                if (t.tag == "MaleHead" && !Heads.Contains(t.gameObject))
                 {
                     Heads.Add(t.gameObject);
                 }
@@ -52,19 +52,19 @@ public class scr_Selector : MonoBehaviour {
         {
             foreach (Transform t in transform)
             {
-                if (t.tag == "Female_SkinForTrousers")
+                if (t.tag == "Female_SkinForTrousers" && !SkinTrousers.Contains(t.gameObject))
                 {
                     SkinTrousers.Add(t.gameObject);
                 }
-                if (t.tag == "Female_SkinForSkirt")
+                if (t.tag == "Female_SkinForSkirt" && !SkinSkirts.Contains(t.gameObject))
                 {
                     SkinSkirts.Add(t.gameObject);
                 }
-                if (t.tag == "Female_TrouserSuit")
+                if (t.tag == "Female_TrouserSuit" && !SuitTrousers.Contains(t.gameObject))
                 {
                     SuitTrousers.Add(t.gameObject);
                 }
-                if (t.tag == "Female_SkirtSuit")
+                if (t.tag == "Female_SkirtSuit" && !SuitSkirts.Contains(t.gameObject))
                 {
                     SuitSkirts.Add(t.gameObject);
                 }
