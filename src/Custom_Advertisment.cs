@@ -7,21 +7,21 @@ public class Custom_Advertisment : MonoBehaviour
 	public static Custom_Advertisment instance;
 
 	[HideInInspector]
-	public Custom_Advertisment.REWARD_TYPE rewardType;
+	public REWARD_TYPE rewardType;
 
 	/// <summary>
 	/// Mirrors Custom_GDPR.GDPR_FLAG: 2 until a choice is made, then 1 for accept and 0 for reject.
 	/// </summary>
 	public static int AD_GDPR_FLAG = 2;
-	public static Custom_Advertisment.BANNERLOADED a_onBannerLoaded;
-	public static Custom_Advertisment.BANNERFAILED a_onBannerFailed;
-	public static Custom_Advertisment.VIDEOINTERSTITIALSTARTED a_onVideoInterstitialStarted;
-	public static Custom_Advertisment.VIDEOINTERSTITIALCLOSED a_onVideoInterstitialClosed;
-	public static Custom_Advertisment.REWARDVIDEOSTARTED a_onRewardVideoStarted;
-	public static Custom_Advertisment.REWARDVIDEOCLOSED a_onRewardVideoClosed;
-	public static Custom_Advertisment.REWARDVIDEOCOMPLETE a_onRewardVideoComplete;
-	public static Custom_Advertisment.REWARDVIDEOINCOMPLETE a_onRewardVideoInComplete;
-	public static Custom_Advertisment.REWARDVIDEOFAILED a_onRewardVideoFailed;
+	public static BANNERLOADED a_onBannerLoaded;
+	public static BANNERFAILED a_onBannerFailed;
+	public static VIDEOINTERSTITIALSTARTED a_onVideoInterstitialStarted;
+	public static VIDEOINTERSTITIALCLOSED a_onVideoInterstitialClosed;
+	public static REWARDVIDEOSTARTED a_onRewardVideoStarted;
+	public static REWARDVIDEOCLOSED a_onRewardVideoClosed;
+	public static REWARDVIDEOCOMPLETE a_onRewardVideoComplete;
+	public static REWARDVIDEOINCOMPLETE a_onRewardVideoInComplete;
+	public static REWARDVIDEOFAILED a_onRewardVideoFailed;
 
 	[HideInInspector]
 	public bool isIntersitialAllowed = true;
@@ -39,15 +39,15 @@ public class Custom_Advertisment : MonoBehaviour
 	private void Awake()
 	{
 		instance = this;
-		Custom_MaxSDK.onRewardVideoComplete += new Custom_MaxSDK.RewardVideoComplete(this.OnRewardVideoComplete);
-		Custom_MaxSDK.onRewardVideoInComplete += new Custom_MaxSDK.RewardVideoInComplete(this.OnRewardVideoInComplete);
-		Custom_MaxSDK.onRewardVideoFailed += new Custom_MaxSDK.RewardVideoFailed(this.OnRewardVideoFailed);
-		Custom_MaxSDK.onBannerClicked += new Custom_MaxSDK.BannerClicked(OnBannerClicked);
-		Custom_MaxSDK.onVideoInterstitialClicked += new Custom_MaxSDK.VideoInterstitialClicked(OnInterstitialClicked);
-		Custom_MaxSDK.onRewardVideoClicked += new Custom_MaxSDK.RewardVideoClicked(OnRewardVideoClicked);
-		Custom_MaxSDK.onBannerLoaded += new Custom_MaxSDK.BannerLoaded(OnBannerDisplayed);
-		Custom_MaxSDK.onVideoInterstitialDisplayed += new Custom_MaxSDK.VideoInterstitialDisplayed(OnInterstitialDisplayed);
-		Custom_MaxSDK.onRewardVideoDisplayed += new Custom_MaxSDK.RewardVideoDisplayed(OnRewardVideoDisplayed);
+		Custom_MaxSDK.onRewardVideoComplete += OnRewardVideoComplete;
+		Custom_MaxSDK.onRewardVideoInComplete += OnRewardVideoInComplete;
+		Custom_MaxSDK.onRewardVideoFailed += OnRewardVideoFailed;
+		Custom_MaxSDK.onBannerClicked += OnBannerClicked;
+		Custom_MaxSDK.onVideoInterstitialClicked += OnInterstitialClicked;
+		Custom_MaxSDK.onRewardVideoClicked += OnRewardVideoClicked;
+		Custom_MaxSDK.onBannerLoaded += OnBannerDisplayed;
+		Custom_MaxSDK.onVideoInterstitialDisplayed += OnInterstitialDisplayed;
+		Custom_MaxSDK.onRewardVideoDisplayed += OnRewardVideoDisplayed;
 	}
 
 	public enum BANNER_POSITION
@@ -157,7 +157,7 @@ public class Custom_Advertisment : MonoBehaviour
 		}
 	}
 
-	public void Load_Banner(Custom_Advertisment.BANNER_POSITION bannerPos)
+	public void Load_Banner(BANNER_POSITION bannerPos)
 	{
 		// Gated on Custom_GDPR's flag, not AD_GDPR_FLAG; nothing loads while consent is undecided.
 		if (Custom_GDPR.GDPR_FLAG == 2)
@@ -165,12 +165,12 @@ public class Custom_Advertisment : MonoBehaviour
 			return;
 		}
 
-		if (bannerPos == Custom_Advertisment.BANNER_POSITION.TOP)
+		if (bannerPos == BANNER_POSITION.TOP)
 		{
 			Custom_MaxSDK.instance.Load_Banner(Custom_MaxSDK.Position.TOP);
 		}
 
-		if (bannerPos == Custom_Advertisment.BANNER_POSITION.BOTTOM)
+		if (bannerPos == BANNER_POSITION.BOTTOM)
 		{
 			Custom_MaxSDK.instance.Load_Banner(Custom_MaxSDK.Position.BOTTOM);
 		}
@@ -306,7 +306,7 @@ public class Custom_Advertisment : MonoBehaviour
 		Custom_MaxSDK.instance.Show_Interstitial();
 	}
 
-	public void Show_Reward_Video(Custom_Advertisment.REWARD_TYPE type)
+	public void Show_Reward_Video(REWARD_TYPE type)
 	{
 		// Stored before showing so later reward handlers can read which reward was requested.
 		rewardType = type;
