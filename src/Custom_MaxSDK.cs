@@ -256,17 +256,17 @@ public class Custom_MaxSDK : MonoBehaviour
         if (isBannerLoaded)
             return;
       
-        MaxSdkBase.BannerPosition bannerPostion = MaxSdkBase.BannerPosition.BottomCenter;
+        MaxSdkBase.BannerPosition bannerPosition = MaxSdkBase.BannerPosition.BottomCenter;
 
         if (pos == Position.TOP)
-            bannerPostion = MaxSdkBase.BannerPosition.TopCenter;
+            bannerPosition = MaxSdkBase.BannerPosition.TopCenter;
 
         if (pos == Position.BOTTOM)
-            bannerPostion = MaxSdkBase.BannerPosition.BottomCenter;
+            bannerPosition = MaxSdkBase.BannerPosition.BottomCenter;
 
 
 #if !UNITY_EDITOR && UNITY_ANDROID
-        MaxSdkAndroid.CreateBanner(activeBannerID, bannerPostion);
+        MaxSdkAndroid.CreateBanner(activeBannerID, bannerPosition);
 #else
 #endif
     }
@@ -304,7 +304,7 @@ public class Custom_MaxSDK : MonoBehaviour
     }
 
     #region MAX Callback
-    void OnAdLoadedEvent(string message)
+    void OnAdLoadedEvent(string adUnitId)
     {
         isBannerLoaded = true;
 
@@ -314,13 +314,13 @@ public class Custom_MaxSDK : MonoBehaviour
         Show_Banner();
     }
 
-    void OnAdFailedEvent(string message, int number)
+    void OnAdFailedEvent(string adUnitId, int errorCode)
     {
         if (onBannerFailed != null)
             onBannerFailed();
     }
 
-    void OnAdClickedEvent(string message)
+    void OnAdClickedEvent(string adUnitId)
     {
         if (onBannerClicked != null)
             onBannerClicked();
