@@ -81,12 +81,11 @@ public class Custom_Lion_Events : MonoBehaviour
 		DateTime now = DateTime.Now;
 		// The install time is stored as DateTime.ToBinary text. If the key is missing, the
 		// fallback is the current time, which gives 0 hours.
-		long temp = Convert.ToInt64(PlayerPrefs.GetString("lion_InstallTime", DateTime.Now.ToBinary().ToString()));
-		DateTime dateNow = DateTime.FromBinary(temp);
+		DateTime installTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("lion_InstallTime", DateTime.Now.ToBinary().ToString())));
 
 		// Convert.ToInt32 rounds to the nearest hour. For example, 23.6 elapsed hours becomes 24,
 		// which already counts as day 1.
-		lion_Retention_Hours = Convert.ToInt32(now.Subtract(dateNow).TotalHours);
+		lion_Retention_Hours = Convert.ToInt32(now.Subtract(installTime).TotalHours);
 	}
 
 	public void UpdateData()
