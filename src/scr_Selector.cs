@@ -31,7 +31,7 @@ public class scr_Selector : MonoBehaviour {
     /// Scans direct children only, by tag, and appends those not yet listed, so a second press adds
     /// nothing. OTHER collects nothing.
     /// </summary>
-    private void GetRefrences()
+    private void GetReferences()
     {
         if (_modeType == MODETYPE.MALE)
         {
@@ -76,7 +76,7 @@ public class scr_Selector : MonoBehaviour {
     [Button("Assign Inspector", ButtonSizes.Medium)]
     private void AssignInspector()
     {
-        GetRefrences();
+        GetReferences();
     }
 
 
@@ -120,20 +120,20 @@ public class scr_Selector : MonoBehaviour {
         // loop does nothing.
         pick = Random.Range(0, Suits.Count);
         count = 0;
-        foreach (GameObject startF in Suits)
+        foreach (GameObject suit in Suits)
         {
             if (count == pick)
             {
 
                 // Only the first Renderer from GetComponentInChildren is toggled. Each entry needs
                 // one, or this throws.
-                oRenderer = startF.GetComponentInChildren<Renderer>();
+                oRenderer = suit.GetComponentInChildren<Renderer>();
                 oRenderer.enabled = true;
             }
 
             else
             {
-                oRenderer = startF.GetComponentInChildren<Renderer>();
+                oRenderer = suit.GetComponentInChildren<Renderer>();
                 oRenderer.enabled = false;
             }
             count++;
@@ -155,25 +155,25 @@ public class scr_Selector : MonoBehaviour {
         if (type == 0)
         {
             // The other set is hidden first, so no skirt skin stays visible with trousers.
-            foreach (GameObject startF in SkinSkirts)
+            foreach (GameObject skin in SkinSkirts)
             {
-                oRenderer = startF.GetComponentInChildren<Renderer>();
+                oRenderer = skin.GetComponentInChildren<Renderer>();
                 oRenderer.enabled = false;
             }
             // Picked separately from the suit, so suit and skin indices can differ.
             pick = Random.Range(0, SkinTrousers.Count);
             count = 0;
-            foreach (GameObject startF in SkinTrousers)
+            foreach (GameObject skin in SkinTrousers)
             {
                 if (count == pick)
                 {
-                    oRenderer = startF.GetComponentInChildren<Renderer>();
+                    oRenderer = skin.GetComponentInChildren<Renderer>();
                     oRenderer.enabled = true;
                 }
 
                 else
                 {
-                    oRenderer = startF.GetComponentInChildren<Renderer>();
+                    oRenderer = skin.GetComponentInChildren<Renderer>();
                     oRenderer.enabled = false;
                 }
                 count++;
@@ -184,24 +184,24 @@ public class scr_Selector : MonoBehaviour {
 
         if (type == 1)
         {
-            foreach (GameObject startF in SkinTrousers)
+            foreach (GameObject skin in SkinTrousers)
             {
-                oRenderer = startF.GetComponentInChildren<Renderer>();
+                oRenderer = skin.GetComponentInChildren<Renderer>();
                 oRenderer.enabled = false;
             }
             pick = Random.Range(0, SkinSkirts.Count);
             count = 0;
-            foreach (GameObject startF in SkinSkirts)
+            foreach (GameObject skin in SkinSkirts)
             {
                 if (count == pick)
                 {
-                    oRenderer = startF.GetComponentInChildren<Renderer>();
+                    oRenderer = skin.GetComponentInChildren<Renderer>();
                     oRenderer.enabled = true;
                 }
 
                 else
                 {
-                    oRenderer = startF.GetComponentInChildren<Renderer>();
+                    oRenderer = skin.GetComponentInChildren<Renderer>();
                     oRenderer.enabled = false;
                 }
                 count++;
@@ -218,25 +218,25 @@ public class scr_Selector : MonoBehaviour {
         if (type == 0)
         {
 
-            foreach (GameObject startF in SuitSkirts)
+            foreach (GameObject suit in SuitSkirts)
             {
-                oRenderer = startF.GetComponentInChildren<Renderer>();
+                oRenderer = suit.GetComponentInChildren<Renderer>();
                 oRenderer.enabled = false;
             }
             pick = Random.Range(0, SuitTrousers.Count);
             count = 0;
-            foreach (GameObject startF in SuitTrousers)
+            foreach (GameObject suit in SuitTrousers)
             {
                 if (count == pick)
                 {
 
-                    oRenderer = startF.GetComponentInChildren<Renderer>();
+                    oRenderer = suit.GetComponentInChildren<Renderer>();
                     oRenderer.enabled = true;
                 }
 
                 else
                 {
-                    oRenderer = startF.GetComponentInChildren<Renderer>();
+                    oRenderer = suit.GetComponentInChildren<Renderer>();
                     oRenderer.enabled = false;
                 }
                 count++;
@@ -246,24 +246,24 @@ public class scr_Selector : MonoBehaviour {
 
         if (type == 1)
         {
-            foreach (GameObject startF in SuitTrousers)
+            foreach (GameObject suit in SuitTrousers)
             {
-                oRenderer = startF.GetComponentInChildren<Renderer>();
+                oRenderer = suit.GetComponentInChildren<Renderer>();
                 oRenderer.enabled = false;
             }
             pick = Random.Range(0, SuitSkirts.Count);
             count = 0;
-            foreach (GameObject startF in SuitSkirts)
+            foreach (GameObject suit in SuitSkirts)
             {
                 if (count == pick)
                 {
-                    oRenderer = startF.GetComponentInChildren<Renderer>();
+                    oRenderer = suit.GetComponentInChildren<Renderer>();
                     oRenderer.enabled = true;
                 }
 
                 else
                 {
-                    oRenderer = startF.GetComponentInChildren<Renderer>();
+                    oRenderer = suit.GetComponentInChildren<Renderer>();
                     oRenderer.enabled = false;
                 }
                 count++;
