@@ -38,7 +38,7 @@ public class Custom_Lion_CrossPromo : MonoBehaviour
 		// width 25.4, x 6.4 and y 26.8.
 		float diff = 2.16f - aspectRatio;
 		float range = 0.8366f;
-		final_Width_ad = aspectRatio_High - ((diff) / (range)) * (aspectRatio_High - aspectRatio_Low);
+		final_Width_ad = aspectRatio_High - (diff / range) * (aspectRatio_High - aspectRatio_Low);
 	}
 	private void GetCrossPromo_X()
 	{
@@ -51,7 +51,7 @@ public class Custom_Lion_CrossPromo : MonoBehaviour
 		float aspectRatio_Low = 8;
 		float diff = 2.16f - aspectRatio;
 		float range = 0.8366f;
-		final_XPos = aspectRatio_High - ((diff) / (range)) * (aspectRatio_High - aspectRatio_Low);
+		final_XPos = aspectRatio_High - (diff / range) * (aspectRatio_High - aspectRatio_Low);
 	}
 	private void GetCrossPromo_Y()
 	{
@@ -64,7 +64,7 @@ public class Custom_Lion_CrossPromo : MonoBehaviour
 		float aspectRatio_Low = 29;
 		float diff = 2.16f - aspectRatio;
 		float range = 0.8366f;
-		final_yPos = aspectRatio_High - ((diff) / (range)) * (aspectRatio_High - aspectRatio_Low);
+		final_yPos = aspectRatio_High - (diff / range) * (aspectRatio_High - aspectRatio_Low);
 	}
 
 	public void ShowCrossPromo_Visual()
